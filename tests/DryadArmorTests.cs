@@ -51,6 +51,7 @@ public class DryadArmorTests
         mod.DoSettingsWindowContents(page);
         Assert.Equal(8, Widgets.Drawn.Count(d => d.text == "[x]"));
         Assert.DoesNotContain(Widgets.Drawn, d => d.text.StartsWith("HD_"));
+        Assert.All(Kinds, k => Assert.Contains(Widgets.Drawn, d => d.text == ("HD_" + k).Translate()));
 
         var row = Widgets.Drawn.Single(d => d.text == "HD_Dryad_Gaumaker".Translate()).rect;
         Widgets.Click = new Vector2(row.x - 10f, row.y + row.height / 2f);
