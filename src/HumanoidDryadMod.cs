@@ -40,7 +40,7 @@ namespace HumanoidDryad
             var list = new Listing_Standard();
             list.Begin(inRect);
 
-            list.Label("HD_ArmorSettings".Translate()); // header uses Translate()
+            list.Label("HD_ArmorSettings".Translate());
             list.GapLine();
 
             float lineHeight = Text.LineHeight;
